@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class UIShopList : MonoBehaviour {
+	public GameObject _prefShopItem;
+	public Vector3 _itemPos = Vector3.zero;
+
+	void Start () {
+	
+	}
+
+	public void CreateShopItem() {
+		GameObject itemObj = Instantiate(_prefShopItem) as GameObject;
+	}
+	
+	void Update () {
+	
+	}
+}
