@@ -22,6 +22,15 @@ public enum UPGRADETYPE
     , RIGHT_HAND
     , LEFT_HAND
 	, COUNT
+	, WEAPON = 0
+	, MERC
+	, ABILITY
+	, ITEM
+	, GOLD
+	, CRYSTAL
+	, FREECHARGE
+	, STATUS
+	, NONE
 }
 
 public class GameManager : MonoBehaviour

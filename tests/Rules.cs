@@ -1,0 +1,107 @@
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts each test from a clean game: PlayerPrefs in a file of its own, a new GameData, the managers' prefabs.</summary>
+public abstract class GameTest
+{
+	protected GameTest()
+	{
+		System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
+		PlayerPrefs.Reload();
+		PlayerPrefs.DeleteAll();
+		Engine.RegisterPrefab("Prefabs/UpgradeManager", () => { GameObject go = new GameObject("UpgradeManager"); go.AddComponent<UpgradeManager>(); return go; });
+		new GameData().InitGameData();
+	}
+}
+
+public class Rules : GameTest
+{
+	[Fact]
+	public void MapClearClampsTheDifficulty()
+	{
+		MapData map = new MapData();
+		map._isDiffClear[0] = true;
+		map._isDiffClear[2] = true;
+		Assert.True(map.IsClear(-5));
+		Assert.False(map.IsClear(1));
+		Assert.True(map.IsClear(7));
+	}
+
+	[Fact]
+	public void UpgradeRaisesTheLevelUntilTheTop()
+	{
+		UpgradeInfo info = new UpgradeInfo { _curLevel = -1, _maxLevel = 2 };
+		for(int i = 0; i < 10; i++) info._upLevel[i] = new UpgradeLevel { _price = 100 * i };
+		Assert.Equal(0, info.GetNextLevelInfo()._price);
+		Assert.Null(info.GetCurLevelInfo());
+		Assert.True(info.Upgrade());
+		Assert.True(info.Upgrade());
+		Assert.Equal(100, info.GetCurLevelInfo()._price);
+		Assert.Null(info.GetNextLevelInfo());
+		Assert.False(info.Upgrade());
+		Assert.Equal(1, info._curLevel);
+	}
+
+	[Fact]
+	public void StackableItemGoesIntoItsSlotWithoutALevel()
+	{
+		UpgradeInfo info = new UpgradeInfo { _curLevel = -1, _maxLevel = 1, _isInstance = true, _isStackEnable = true, _idxStack = 3 };
+		Assert.True(info.Upgrade());
+		Assert.True(info.Upgrade());
+		Assert.Equal(2, GameData.Instance()._itemSkill[3]._count);
+		Assert.Equal(-1, info._curLevel);
+	}
+
+	[Fact]
+	public void SavedAccountLoadsBack()
+	{
+		GameData data = GameData.Instance();
+		data._curAccount = "Tom";
+		data._curMoney = 1234;
+		data._mapdata[3]._isDiffClear[1] = true;
+		data._missionMax[0] = 50;
+		data._itemSkill[2]._count = 7;
+		data.Save();
+
+		PlayerPrefs.Reload();
+		GameData loaded = new GameData();
+		loaded.InitGameData();
+		Assert.True(loaded.Load("Tom"));
+		Assert.Equal(1234, loaded._curMoney);
+		Assert.Equal(2, loaded._mapdata[3]._starCount);
+		Assert.Equal(7, loaded._itemSkill[2]._count);
+		Assert.True(loaded._isClear[0]);
+		Assert.False(loaded.Load("Nobody"));
+	}
+
+	[Fact]
+	public void SceneManagerGoesBackToThePreviousScene()
+	{
+		SceneManager sm = new GameObject("GameManager").AddComponent<SceneManager>();
+		sm.ChangePrevScene(SCENETYPE.MISSION);
+		Assert.Equal(SCENETYPE.MISSION, sm.GetCurrentScene());
+		sm.ChangeNextScene(SCENETYPE.SHOP);
+		sm.ChangePrevScene(SCENETYPE.MAIN);
+		Assert.Equal(SCENETYPE.MISSION, sm.GetCurrentScene());
+		Assert.Equal("Mission", Engine.PendingLevel);
+	}
+
+	[Fact]
+	public void SkillWaitsForCooldownAndReloadOverFrames()
+	{
+		Skill skill = new Skill(new SkillInfo { _reload = 2, _reloadtime = 1, _cooltime = 0.5f });
+		skill._cooltime = 0.5f;
+		skill._reload = 2;
+		skill._reloadtime = 1;
+		skill._isReloading = true;
+		for(int frame = 0; frame < 20; frame++) skill.Update();
+		Assert.Equal(0, skill._cooltime);
+		Assert.False(skill.IsEnableShoot());
+		for(int frame = 0; frame < 11; frame++) skill.Update();
+		Assert.True(skill.IsEnableShoot());
+		Assert.False(skill._isReloading);
+		Assert.Equal(0, skill._reload);
+	}
+}
