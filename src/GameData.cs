@@ -264,8 +264,8 @@ public class GameData
 			if(wave != null)
 			{
 				int getGoldFirst = 0;
-				// Repeat gold stops once _missionMax for this difficulty had reached 50 at the
-				// last Load.
+				// Repeat gold stops once _missionMax for this difficulty had reached the last
+				// mission, 49, at the last Load.
 				int getGold_RE = _isClear[index] ? 0 : wave._gold[index];
 
 				if(_mapdata[_curMission]._isDiffClear[index] == false)
@@ -367,7 +367,7 @@ public class GameData
 		for(int i = 0; i < 3; ++i)
 		{
 			_missionMax[i] = PlayerPrefs.GetInt(i_account + "_missionMax" + i);
-			_isClear[i] = _missionMax[i] >= 50 ? true : false;
+			_isClear[i] = _missionMax[i] >= 49 ? true : false;
 		}
 
 		_defenceHP = PlayerPrefs.GetInt(i_account + "_defenceHP");
