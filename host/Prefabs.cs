@@ -2,13 +2,14 @@
 using System.Linq;
 using UnityEngine;
 
-static class Prefabs
+public static partial class Prefabs
 {
 	// The party's five places (the hero in the middle) and the tower's.
 	static readonly Vector3[] _startPos = { new Vector3(-4, -1.5f), new Vector3(-4, 0.5f), new Vector3(-3.5f, -0.5f), new Vector3(-3, -1.5f), new Vector3(-3, 0.5f), new Vector3(-5, -1) };
 
 	public static void Register()
 	{
+		RegisterBattle();
 		Engine.RegisterPrefab("Prefabs/GameManager", () =>
 		{
 			GameObject go = new GameObject("GameManager");

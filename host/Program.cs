@@ -108,5 +108,6 @@ public static class Program
 				Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "character {0} {1} {2} hp {3}/{4} at {5:F0} {6:F0}", go.name, ch._objinfo._name, ch._faction, ch._hp, ch._hpMax, p.x, p.y));
 			}
 		}
+		Console.WriteLine();
 	}
 }

@@ -13,6 +13,9 @@ static partial class Scenes
 		case "Loading": Loading(); break;
 		case "Main2": Main2(); break;
 		case "Mission": Mission(); break;
+		case "Squad2": Squad2(); break;
+		case "Scenario2": Scenario2(); break;
+		case "Game3": Game3(); break;
 		default: Debug.LogError("No scene " + i_name); break;
 		}
 	}

@@ -3,7 +3,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Starts each test from a clean game: PlayerPrefs in a file of its own, a new GameData, the managers' prefabs.</summary>
+/// <summary>Starts each test from a clean game: PlayerPrefs in a file of its own, a new GameData, the host's prefabs.</summary>
 public abstract class GameTest
 {
 	protected GameTest()
@@ -11,8 +11,14 @@ public abstract class GameTest
 		System.Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json"));
 		PlayerPrefs.Reload();
 		PlayerPrefs.DeleteAll();
-		Engine.RegisterPrefab("Prefabs/UpgradeManager", () => { GameObject go = new GameObject("UpgradeManager"); go.AddComponent<UpgradeManager>(); return go; });
+		Prefabs.Register();
 		new GameData().InitGameData();
+	}
+
+	/// <summary>Runs frames of the player loop.</summary>
+	protected static void Frames(int i_count)
+	{
+		for(int i = 0; i < i_count; i++) Engine.Frame();
 	}
 }
 

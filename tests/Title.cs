@@ -10,7 +10,7 @@ public class Title
 		return prefs;
 	}
 
-	const string Guest = "click LoginBar/Guest\nwait 0.5\nclick OK\nwait 1\nclick OK";
+	const string Guest = Player.Guest;
 
 	[Fact]
 	public void StartLoadsTheManagersAndOpensTheTitle()
