@@ -15,6 +15,7 @@ public static class Program
 	{
 		Engine.SceneLoader = i_name => { _scene = i_name; Scenes.Build(i_name); };
 		Prefabs.Register();
+		AndroidJavaClass.Register(PlatformPlugin.JavaClass, new PlatformPlugin());
 		Application.LoadLevel("Logo");
 		Engine.Frame();
 		string line;
@@ -86,7 +87,7 @@ public static class Program
 	// The marks a button wears, such as its stars and lock.
 	static string Marks(Transform i_button)
 	{
-		string marks = string.Join(" ", i_button.Cast<Transform>().Where(t => t.gameObject.activeSelf && (t.name.StartsWith("Star") || t.name == "Lock")).Select(t => t.name));
+		string marks = string.Join(" ", i_button.Cast<Transform>().Where(t => t.gameObject.activeSelf && System.Text.RegularExpressions.Regex.IsMatch(t.name, "^(Star[123]|Lock)$")).Select(t => t.name));
 		return marks.Length > 0 ? " [" + marks + "]" : string.Empty;
 	}
 
@@ -97,6 +98,8 @@ public static class Program
 		{
 			Text text = go.GetComponent<Text>();
 			if(text != null && text.enabled) Console.WriteLine("text " + go.name + ": " + text.text.Replace("\n", " | "));
+			InputField input = go.GetComponent<InputField>();
+			if(input != null) Console.WriteLine("input " + go.name + ": " + input.text);
 			Button button = go.GetComponent<Button>();
 			if(button != null) Console.WriteLine("button " + go.name + (button.interactable ? "" : " (disabled)") + Marks(go.transform));
 			Toggle toggle = go.GetComponent<Toggle>();

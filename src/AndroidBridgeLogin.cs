@@ -219,7 +219,7 @@ public class AndroidBridgeLogin : MonoBehaviour
 	
 	// Update is called once per frame
 	void Update () {
-	
+		ValidCheck();
 	}
 	
 	void OnGUI () 
