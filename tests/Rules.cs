@@ -12,6 +12,7 @@ public abstract class GameTest
 		PlayerPrefs.Reload();
 		PlayerPrefs.DeleteAll();
 		Prefabs.Register();
+		Engine.PendingLevel = null;
 		new GameData().InitGameData();
 	}
 
