@@ -2,7 +2,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-static partial class Scenes
+public static partial class Scenes
 {
 	static UICharButton CharButton(string i_name, Transform i_parent, System.Action i_onClick)
 	{

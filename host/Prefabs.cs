@@ -10,6 +10,7 @@ public static partial class Prefabs
 	public static void Register()
 	{
 		RegisterBattle();
+		RegisterShop();
 		Engine.RegisterPrefab("Prefabs/GameManager", () =>
 		{
 			GameObject go = new GameObject("GameManager");

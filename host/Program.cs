@@ -2,6 +2,7 @@
 // frames of 1/30 s and passes a person's commands in, one a line on standard input:
 //   wait S | click NAME [X Y] | type NAME TEXT | key KEY | show
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -91,10 +92,15 @@ public static class Program
 		return marks.Length > 0 ? " [" + marks + "]" : string.Empty;
 	}
 
+	static IEnumerable<GameObject> Tree(GameObject i_root)
+	{
+		return i_root.transform.Cast<Transform>().SelectMany(t => Tree(t.gameObject)).Prepend(i_root);
+	}
+
 	static void Show()
 	{
 		Console.WriteLine("scene " + _scene);
-		foreach(GameObject go in Engine.Objects.Where(o => o.activeInHierarchy))
+		foreach(GameObject go in Engine.Objects.Where(o => o.transform.parent == null).SelectMany(Tree).Where(o => o.activeInHierarchy))
 		{
 			Text text = go.GetComponent<Text>();
 			if(text != null && text.enabled) Console.WriteLine("text " + go.name + ": " + text.text.Replace("\n", " | "));

@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-static partial class Scenes
+public static partial class Scenes
 {
 	public static void Build(string i_name)
 	{
@@ -16,6 +16,7 @@ static partial class Scenes
 		case "Squad2": Squad2(); break;
 		case "Scenario2": Scenario2(); break;
 		case "Game3": Game3(); break;
+		case "Shop2": Shop2(); break;
 		default: Debug.LogError("No scene " + i_name); break;
 		}
 	}

@@ -135,7 +135,7 @@ public class UIShopItem : MonoBehaviour {
 			isUpgradeCompleteImage = true;
 		} else {
 			if(GameManager.Instance()._isCheckLimit) {
-				if(clearGameLevelNeed > 0 && GameData.Instance ()._isClear[clearGameLevelNeed] == false) {
+				if(clearGameLevelNeed > 0 && GameData.Instance ()._isClear[clearGameLevelNeed - 1] == false) {
 					switch(clearGameLevelNeed) {
 					case 1 :
 						_textStatus.text += SmartLocalization.LanguageManager.Instance.GetTextValue("CLEAR_EASYLEVEL");

@@ -183,6 +183,7 @@ public class PlatformBridge : GameTest
 		Assert.Equal("u1", GameData.Instance()._curAccount);
 		Assert.Equal(SCENETYPE.MAIN, SceneManager.Instance().GetCurrentScene());
 		UnityEngine.Object.Destroy(canvas);
+		UnityEngine.Object.Destroy(bridge.gameObject);
 		Frames(1);
 	}
 }

@@ -212,6 +212,7 @@ namespace UnityEngine
 
 		public void SetParent(Transform i_parent)
 		{
+			if(i_parent == _parent) return;
 			Vector3 world = position;
 			bool before = gameObject.activeInHierarchy;
 			if(_parent != null) _parent._children.Remove(this);
