@@ -72,7 +72,9 @@ public class Shop
 	public void WeaponsStayHiddenUntilTheirDifficultyIsCleared()
 	{
 		Assert.DoesNotContain("Stun gun", Player.LastScreen(Saved().Play(ToShop.Append("show").ToArray())));
-		Assert.Contains("text Name4: Stun gun", Player.LastScreen(Saved(("Guest_missionMax0", 49)).Play(ToShop.Append("show").ToArray())));
+		string screen = Player.LastScreen(Saved(("Guest_missionMax0", 49)).Play(ToShop.Append("show").ToArray()));
+		Assert.Contains("text Name4: Stun gun", screen);
+		Assert.Contains("text Status4: Can buy", screen);
 	}
 }
 

@@ -20,6 +20,7 @@ public class Title
 		Assert.StartsWith("scene Main2", screen);
 		Assert.Contains("button Guest", screen);
 		Assert.DoesNotContain("error", player.Errors, StringComparison.OrdinalIgnoreCase);
+		Assert.DoesNotContain("EXCEPTION", player.Errors);
 	}
 
 	[Fact]
