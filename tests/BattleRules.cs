@@ -123,7 +123,7 @@ public class BattleRules : GameTest
 		info._explosionRad = 20;
 		Bullet bullet = Shot(info, shooter);
 		foreach(Character hit in new[] { first, first, first, second, second, friend })
-			bullet.gameObject.SendMessage("OnTriggerEnter2D", hit.GetComponent<BoxCollider2D>());
+			bullet.gameObject.SendMessage("OnTriggerEnter2D", hit.GetComponent<BoxCollider2D>(), SendMessageOptions.RequireReceiver);
 		Assert.Equal(85, first._hp);
 		Assert.Equal(95, second._hp);
 		Assert.Equal(100, friend._hp);

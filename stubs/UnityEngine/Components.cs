@@ -61,7 +61,7 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 offset;
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		internal Rect WorldRect()
 		{
 			Vector3 s = transform.lossyScale, p = transform.position;
@@ -87,7 +87,6 @@ namespace UnityEngine
 			_nextEvent = 0;
 		}
 		public void SetLayerWeight(int i_layer, float i_weight) { _layerWeights[i_layer] = i_weight; }
-		public float GetLayerWeight(int i_layer) { float w; return _layerWeights.TryGetValue(i_layer, out w) ? w : 0; }
 
 		internal override void Tick()
 		{

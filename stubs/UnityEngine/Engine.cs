@@ -179,7 +179,6 @@ namespace UnityEngine
 			if(i_endOfFrame) return false;
 			if(y is WaitForSeconds w) return Time.time >= w._until;
 			if(y is WWW www) { www.Wait(); return www.isDone; }
-			if(y is Coroutine inner) return inner._done;
 			return true;
 		}
 

@@ -45,7 +45,6 @@ namespace UnityEngine
 		internal Func<GameObject> _factory;
 		public Transform transform { get; private set; }
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string i_name, params Type[] i_components)
@@ -97,12 +96,6 @@ namespace UnityEngine
 				if(c is T t) return t;
 			return null;
 		}
-		public Component GetComponent(Type i_type)
-		{
-			foreach(Component c in _components)
-				if(i_type.IsInstanceOfType(c)) return c;
-			return null;
-		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type i_type)
 		{
@@ -113,9 +106,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		public void SendMessage(string i_method) { SendMessage(i_method, null, SendMessageOptions.RequireReceiver, false); }
 		public void SendMessage(string i_method, SendMessageOptions i_options) { SendMessage(i_method, null, i_options, false); }
-		public void SendMessage(string i_method, object i_value) { SendMessage(i_method, i_value, SendMessageOptions.RequireReceiver, true); }
 		public void SendMessage(string i_method, object i_value, SendMessageOptions i_options) { SendMessage(i_method, i_value, i_options, true); }
 		void SendMessage(string i_method, object i_value, SendMessageOptions i_options, bool i_hasValue)
 		{
@@ -149,10 +140,8 @@ namespace UnityEngine
 		internal bool _awoken, _started, _onEnableCalled;
 
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type i_type) { return gameObject.GetComponent(i_type); }
 		public void SendMessage(string i_method, SendMessageOptions i_options) { gameObject.SendMessage(i_method, i_options); }
 		public void SendMessage(string i_method, object i_value, SendMessageOptions i_options) { gameObject.SendMessage(i_method, i_value, i_options); }
-		internal override Object CloneObject() { return ((GameObject)gameObject.CloneObject()).GetComponent(GetType()); }
 		internal virtual void Tick() { }
 	}
 
@@ -169,7 +158,6 @@ namespace UnityEngine
 				if(_awoken && gameObject.activeInHierarchy) Engine.EnableChanged(this, value);
 			}
 		}
-		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour

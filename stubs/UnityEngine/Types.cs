@@ -9,14 +9,9 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float i_x, float i_y) { x = i_x; y = i_y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public static Vector2 one { get { return new Vector2(1, 1); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-		public static Vector2 operator *(float d, Vector2 a) { return new Vector2(a.x * d, a.y * d); }
 		public override string ToString() { return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")"; }
 	}
 
@@ -83,7 +78,6 @@ namespace UnityEngine
 		public Color(float i_r, float i_g, float i_b, float i_a) { r = i_r; g = i_g; b = i_b; a = i_a; }
 		public static Color white { get { return new Color(1, 1, 1, 1); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color operator *(Color c, float d) { return new Color(c.r * d, c.g * d, c.b * d, c.a * d); }
 	}
 
 	public struct Rect
@@ -108,8 +102,7 @@ namespace UnityEngine
 	/// <summary>Seeded the same at every start, so a run repeats.</summary>
 	public static class Random
 	{
-		static System.Random _random = new System.Random(1);
-		public static void InitState(int i_seed) { _random = new System.Random(i_seed); }
+		static readonly System.Random _random = new System.Random(1);
 		/// <summary>The int form excludes the top.</summary>
 		public static int Range(int i_min, int i_max) { return i_max <= i_min ? i_min : _random.Next(i_min, i_max); }
 		/// <summary>The float form includes the top.</summary>
@@ -124,7 +117,7 @@ namespace UnityEngine
 		public static float deltaTime { get { return FixedFrame * timeScale; } }
 	}
 
-	public enum KeyCode { None, Escape, L, Space, Return }
+	public enum KeyCode { None, Escape, L }
 
 	public static class Input
 	{
@@ -171,7 +164,7 @@ namespace UnityEngine
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum TextAnchor { UpperLeft, MiddleLeft, MiddleCenter, MiddleRight }
+	public enum TextAnchor { MiddleCenter, MiddleRight }
 
 	public static class Debug
 	{
