@@ -146,8 +146,6 @@ namespace UnityEngine
 			MethodInfo m = FindMethod(i_c.GetType(), i_name, i_args.Length);
 			if(m == null && i_args.Length == 1) { m = FindMethod(i_c.GetType(), i_name, 0); i_args = new object[0]; }
 			if(m == null) return false;
-			if(i_args.Length == 1 && i_args[0] != null && !m.GetParameters()[0].ParameterType.IsInstanceOfType(i_args[0]))
-				i_args[0] = Convert.ChangeType(i_args[0], m.GetParameters()[0].ParameterType);
 			try { m.Invoke(i_c, i_args); }
 			catch(TargetInvocationException ex) { Debug.LogException(ex.InnerException); }
 			return true;
