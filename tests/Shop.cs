@@ -42,16 +42,15 @@ public class Shop
 	[Fact]
 	public void PurchasesAreRefusedWithoutTheirPriceAndRepairAtFullHP()
 	{
-		string screen = Player.LastScreen(Saved(("Guest_curMoney", 300), ("Guest_curCrystal", 20)).Play(ToShop.Concat(new[] { "show", "click TabGold", "wait 0.2", "show", "click TabAbility", "wait 0.2", "show" }).ToArray()));
-		Assert.Contains("text Name1: Repair", screen);
-		Assert.Contains("button Buy1 (disabled)", screen);
-		string output = Saved(("Guest_curMoney", 300), ("Guest_curCrystal", 20)).Play(ToShop.Concat(new[] { "show", "click TabGold", "wait 0.2", "show" }).ToArray());
+		string output = Saved(("Guest_curMoney", 300), ("Guest_curCrystal", 20)).Play(ToShop.Concat(new[] { "show", "click TabGold", "wait 0.2", "show", "click TabAbility", "wait 0.2", "show" }).ToArray());
 		string[] screens = output.Split("scene ");
 		Assert.Contains("text Status1: Not enough gold", screens[1]);
 		Assert.Contains("button Buy1 (disabled)", screens[2]);
+		Assert.Contains("text Name1: Repair", screens[3]);
+		Assert.Contains("button Buy1 (disabled)", screens[3]);
 
 		Player damaged = Saved(("Guest_defenceHP", 400), ("Guest_defenceHPMax", 1000));
-		screen = Player.LastScreen(damaged.Play(ToShop.Concat(new[] { "click TabAbility", "click Buy1", "wait 0.2", "click BuyPanel/OK", "wait 0.2", "show" }).ToArray()));
+		string screen = Player.LastScreen(damaged.Play(ToShop.Concat(new[] { "click TabAbility", "click Buy1", "wait 0.2", "click BuyPanel/OK", "wait 0.2", "show" }).ToArray()));
 		Assert.Contains("text TowerHPText: 900 / 1000", screen);
 		Assert.Equal(4700, damaged.Prefs()["Guest_curMoney"].GetInt32());
 	}
