@@ -30,7 +30,6 @@ namespace UnityEngine
 		public static Action<string> SceneLoader;
 		public static string PendingLevel;
 		public static bool QuitRequested;
-		public static int FrameCount;
 
 		public static IEnumerable<GameObject> Objects { get { return _objects.ToArray(); } }
 
@@ -45,7 +44,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>While a build scope is open, components wait for their Awake until it closes, as a scene file's objects do.</summary>
-		public static IDisposable Build() { _building++; return new BuildScope(); }
+		internal static IDisposable Build() { _building++; return new BuildScope(); }
 		class BuildScope : IDisposable
 		{
 			public void Dispose()
@@ -229,7 +228,6 @@ namespace UnityEngine
 			foreach(Object o in dead) DestroyNow(o);
 
 			Time.time += Time.deltaTime;
-			FrameCount++;
 			Input.EndFrame();
 
 			if(PendingLevel != null)
