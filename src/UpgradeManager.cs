@@ -36,6 +36,15 @@ public class UpgradeManager : MonoBehaviour {
 	
 	public void CheckPlayerSkill()
 	{
+		for( int i = 0; i < 150; i++ )
+		{
+			if( !_dicInfo.ContainsKey(i) ) continue;
+			UpgradeInfo info = _dicInfo[i];
+			if( info._curLevel < 0 || info._upgradeType != UPGRADETYPE.WEAPON)
+				continue;
+			
+			AddWeaponSkill(info);
+		}
 	}
 	
 	public UpgradeInfo GetMercInfo(int i_idMerc)
@@ -140,6 +149,7 @@ public class UpgradeManager : MonoBehaviour {
 			info._curLevel = PlayerPrefs.GetInt(i_account+"_upLevel"+i, -1);
 		}	
 		CheckAllMerc();
+		CheckPlayerSkill();
 	}
 	
 	public void Save(string i_account)
@@ -324,6 +334,22 @@ public class UpgradeManager : MonoBehaviour {
 	
 	private void UpgradeWeapon(UpgradeInfo i_info, UpgradeLevel i_level)
 	{
+		AddWeaponSkill(i_info);
+			
+		Skill skill = GetPlayerSkill(i_info);
+		SkillInfo skillInfo = (skill != null) ? SkillManager.Instance().Get(skill._info._id) : null;
+		for( int i = 0; i < 3; i++ )
+		{
+			// Weapons use the mercenary handler too, since they share the same missile stat
+			// columns.
+			UpgradeLevel_Merc((UPGRADELEVELTYPE)i_info._leveltype[i], i_level, i_level._value[i], skill, skillInfo);
+		}
+		if( skill != null )
+			skill.Init();
+	}
+	
+	private void AddWeaponSkill(UpgradeInfo i_info)
+	{
 		// Picks the difficulty at which the skill is added; any value other than -1, 0 or 1 adds
 		// nothing.
 		switch(i_info._gamelevelLimit)
@@ -338,17 +364,6 @@ public class UpgradeManager : MonoBehaviour {
 			GameData.Instance().AddSkill(i_info._idSkill, LEVEL.HARD);
 			break;
 		}
-			
-		Skill skill = GetPlayerSkill(i_info);
-		SkillInfo skillInfo = (skill != null) ? SkillManager.Instance().Get(skill._info._id) : null;
-		for( int i = 0; i < 3; i++ )
-		{
-			// Weapons use the mercenary handler too, since they share the same missile stat
-			// columns.
-			UpgradeLevel_Merc((UPGRADELEVELTYPE)i_info._leveltype[i], i_level, i_level._value[i], skill, skillInfo);
-		}
-		if( skill != null )
-			skill.Init();
 	}
 	
 	private void UpgradeAbility(UpgradeInfo i_info, UpgradeLevel i_level)

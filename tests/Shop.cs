@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>Jobs 10 and 12 through the host: buying with gold, the cheats; and the shop's rules.</summary>
+/// <summary>Jobs 10 and 12 through the host: buying with gold, a bought weapon after a restart, the cheats; and the shop's rules.</summary>
 public class Shop
 {
 	static readonly string[] ToShop = { Player.Guest, "click Shop", "wait 1" };
@@ -23,6 +23,17 @@ public class Shop
 		Assert.Contains("text GoldCount: 4,000", screen);
 		Assert.Equal(0, player.Prefs()["Guest_upLevel10"].GetInt32());
 		Assert.Contains("Tapjoy placement shown: OfferWall", player.Errors);
+	}
+
+	[Fact]
+	public void WeaponBoughtIsInTheFirstBattleAfterARestart()
+	{
+		Player player = Saved();
+		player.Play(ToShop.Concat(new[] { "click TabWeapon", "click Buy3", "wait 0.2", "click BuyPanel/OK", "wait 0.6" }).ToArray());
+		string screen = Player.LastScreen(player.Play(Player.Guest, "click Area1", "wait 1", "click Next", "wait 1", "click Start", "wait 4",
+			"click WeaponRight", "click WeaponRight", "wait 0.2", "show"));
+		Assert.Contains("text WeaponCount: 4", screen);
+		Assert.DoesNotContain("button Gold", screen);
 	}
 
 	[Fact]
@@ -106,6 +117,7 @@ public class Billing : GameTest
 		Frames(2);
 		Assert.Equal(140, data._curCrystal);
 		Engine.SceneLoader = null;
+		AndroidJavaClass.Register(PlatformPlugin.JavaClass, new PlatformPlugin());
 		UnityEngine.Object.Destroy(bridge);
 		Application.LoadLevel("Empty");
 		Frames(1);
