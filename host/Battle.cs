@@ -127,7 +127,6 @@ public static partial class Scenes
 		auto._textAuto = Make.Text("AutoText", auto.transform, "Auto");
 		auto._toggleAuto = Make.Toggle("Auto", auto.transform, v => auto.OnToggleAutoShoot());
 		auto._panelEffect = Make.Image("AutoEffect", auto.transform).gameObject;
-		Make.GoldPanel("Gold", c, UPGRADETYPE.GOLD);
 
 		UIResultPanel result = Make.Panel<UIResultPanel>("ResultPanel", c, false);
 		game._panelResult = result.gameObject;
