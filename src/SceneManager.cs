@@ -41,7 +41,7 @@ public class SceneManager : MonoBehaviour {
 
 		if( _android != null )
 		{
-			// The validity check only runs when leaving a scene ordered after MAIN in SCENETYPE.
+			// Leaving a scene ordered after MAIN in SCENETYPE adds one more step to the validity check's timer.
 			if(_curScene > SCENETYPE.MAIN)
 			{
 				_android.ValidCheck();
