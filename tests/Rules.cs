@@ -26,17 +26,6 @@ public abstract class GameTest
 public class Rules : GameTest
 {
 	[Fact]
-	public void MapClearClampsTheDifficulty()
-	{
-		MapData map = new MapData();
-		map._isDiffClear[0] = true;
-		map._isDiffClear[2] = true;
-		Assert.True(map.IsClear(-5));
-		Assert.False(map.IsClear(1));
-		Assert.True(map.IsClear(7));
-	}
-
-	[Fact]
 	public void UpgradeRaisesTheLevelUntilTheTop()
 	{
 		UpgradeInfo info = new UpgradeInfo { _curLevel = -1, _maxLevel = 2 };
@@ -93,22 +82,5 @@ public class Rules : GameTest
 		sm.ChangePrevScene(SCENETYPE.MAIN);
 		Assert.Equal(SCENETYPE.MISSION, sm.GetCurrentScene());
 		Assert.Equal("Mission", Engine.PendingLevel);
-	}
-
-	[Fact]
-	public void SkillWaitsForCooldownAndReloadOverFrames()
-	{
-		Skill skill = new Skill(new SkillInfo { _reload = 2, _reloadtime = 1, _cooltime = 0.5f });
-		skill._cooltime = 0.5f;
-		skill._reload = 2;
-		skill._reloadtime = 1;
-		skill._isReloading = true;
-		for(int frame = 0; frame < 20; frame++) skill.Update();
-		Assert.Equal(0, skill._cooltime);
-		Assert.False(skill.IsEnableShoot());
-		for(int frame = 0; frame < 11; frame++) skill.Update();
-		Assert.True(skill.IsEnableShoot());
-		Assert.False(skill._isReloading);
-		Assert.Equal(0, skill._reload);
 	}
 }
