@@ -7,8 +7,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
-		public void SetFloat(string i_name, float i_value) { _floats[i_name] = i_value; }
+		public void SetFloat(string i_name, float i_value) { }
 	}
 
 	public class Renderer : Component
@@ -26,10 +25,8 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		public Vector3[] _positions = new Vector3[2];
-		public Color _startColor = Color.white, _endColor = Color.white;
-		public void SetPosition(int i_index, Vector3 i_position) { _positions[i_index] = i_position; }
-		public void SetColors(Color i_start, Color i_end) { _startColor = i_start; _endColor = i_end; }
+		public void SetPosition(int i_index, Vector3 i_position) { }
+		public void SetColors(Color i_start, Color i_end) { }
 	}
 
 	public class Mesh : Object { public Vector3[] vertices = new Vector3[0]; }
@@ -56,7 +53,7 @@ namespace UnityEngine
 		public void Play() { _playing = true; }
 	}
 
-	public class Collider2D : Behaviour { public bool isTrigger = true; }
+	public class Collider2D : Behaviour { }
 
 	public class BoxCollider2D : Collider2D
 	{
@@ -74,7 +71,6 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
-		readonly Dictionary<int, float> _layerWeights = new Dictionary<int, float>();
 		public string _clip;
 		float _time;
 		int _nextEvent;
@@ -86,7 +82,7 @@ namespace UnityEngine
 			_time = 0;
 			_nextEvent = 0;
 		}
-		public void SetLayerWeight(int i_layer, float i_weight) { _layerWeights[i_layer] = i_weight; }
+		public void SetLayerWeight(int i_layer, float i_weight) { }
 
 		internal override void Tick()
 		{

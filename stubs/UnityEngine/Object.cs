@@ -22,7 +22,6 @@ namespace UnityEngine
 		}
 		public static bool operator !=(Object i_a, Object i_b) { return !(i_a == i_b); }
 		public override bool Equals(object i_other) { return i_other is Object o ? this == o : (i_other == null && !this); }
-		public override int GetHashCode() { return base.GetHashCode(); }
 
 		internal virtual Object CloneObject() { return (Object)MemberwiseClone(); }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float i_x, float i_y) { x = i_x; y = i_y; }
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
-		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public override string ToString() { return "(" + x.ToString("F2") + ", " + y.ToString("F2") + ")"; }
@@ -94,7 +93,6 @@ namespace UnityEngine
 		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
-		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 	}
