@@ -41,7 +41,7 @@ public class SceneManager : MonoBehaviour {
 
 		if( _android != null )
 		{
-			// Leaving a scene ordered after MAIN in SCENETYPE adds one more step to the validity check's timer.
+			// Leaving a scene ordered after MAIN in SCENETYPE adds one more frame's time to the validity check's timer, beside AndroidBridgeLogin's Update.
 			if(_curScene > SCENETYPE.MAIN)
 			{
 				_android.ValidCheck();

@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's built-in components: renderers, Animator, AudioSource,
 // ParticleSystem, BoxCollider2D, Light, Mesh, and the editor-only Gizmos and GUI (no drawing).
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
