@@ -66,8 +66,7 @@ public static partial class Scenes
 	{
 		new GameObject("GameStarter").AddComponent<GameStarter>();
 		Background back = new GameObject("Background").AddComponent<Background>();
-		back._backgrounds = new BackgroundInfo[5];
-		for(int i = 0; i < 5; i++) back._backgrounds[i] = new BackgroundInfo { _sprites = new[] { Make.Blank } };
+		back._backgrounds = new[] { new BackgroundInfo { _sprites = new[] { Make.Blank, Make.Blank, Make.Blank, Make.Blank, Make.Blank } } };
 		back._sprBack = new[] { Make.Obj("Back", back.transform).AddComponent<SpriteRenderer>() };
 		BulletManager bullets = new GameObject("BulletManager").AddComponent<BulletManager>();
 		bullets._prefBullet = (GameObject)Resources.Load("Prefabs/Bullet");

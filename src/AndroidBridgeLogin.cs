@@ -170,7 +170,7 @@ public class AndroidBridgeLogin : MonoBehaviour
 			GameObject obj = GameObject.FindGameObjectWithTag("Canvas");
 			if(obj!=null)
 				obj.SendMessage("OnLoginResult" , strParam , SendMessageOptions.DontRequireReceiver); 
-		
+			_isLogin = true;
 		}else if(_isLogin && nRet == 0)
 		{	//로그인 후 체크 때문에 들어오는 곳. 
 			bool bCheck = bool.Parse(dicTemp["PARAM_LOGIN_VALID_CHECK"].ToString());
@@ -182,7 +182,7 @@ public class AndroidBridgeLogin : MonoBehaviour
 		}
 
 		// Any nonzero code clears the logged-in state.
-		_isLogin = (nRet == 0)?true:false;
+		if(nRet != 0) _isLogin = false;
 
 		// Every result restarts the 30-second countdown in ValidCheck.
 		_validCheckTime = 0.0f;

@@ -15,12 +15,13 @@ public class BulletManager : MonoBehaviour
 	public List<GameObject>					_listBullet=new List<GameObject>();			/// 생성된 총알 리스트
 	public Queue<Bullet>					_queBullet=new Queue<Bullet>();				/// pool용 큐
 	
+	void Awake()
+	{
+		_instance=this;
+	}
+
 	void Start()
 	{
-		// The instance is assigned in Start. Instance() called before then still returns null,
-		// even after it creates the object.
-		_instance=this;
-		
 		StartCoroutine(Init());
 	}
 	

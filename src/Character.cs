@@ -332,6 +332,7 @@ public class Character : MonoBehaviour
 		// direction.
 		Vector3 dest=Camera.main.WorldToScreenPoint(transform.position);
 		dest.x/=Screen.width;
+		dest.y/=Screen.height;
 		dest.x+=(_dir==DIR.DIR_LEFT ? 1.0f : -1.0f);
 		Attack(_curSkill, dest);
 	}

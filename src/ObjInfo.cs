@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -60,7 +61,7 @@ public class ObjInfo
 			int j=0;
 			_id=int.Parse(tag[i++]);
 			_name=tag[i++];
-			_hue=float.Parse(tag[i++]);
+			_hue=float.Parse(tag[i++], CultureInfo.InvariantCulture);
 			_aitype=int.Parse(tag[i++]);
 			_health=int.Parse(tag[i++]);
 			_armorhealth=int.Parse(tag[i++]);
@@ -82,38 +83,38 @@ public class ObjInfo
 			j=0;
 			for(;j<3;j++)		_sound[j]=tag[i++];
 			
-			_attackpow=float.Parse(tag[i++]);
-			_movespeed=float.Parse(tag[i++]);
+			_attackpow=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_movespeed=float.Parse(tag[i++], CultureInfo.InvariantCulture);
 			_money=int.Parse(tag[i++]);
 			_exp=int.Parse(tag[i++]);
-			_startpos.x=float.Parse(tag[i++]);
-			_startpos.y=float.Parse(tag[i++]);
+			_startpos.x=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_startpos.y=float.Parse(tag[i++], CultureInfo.InvariantCulture);
 			_dir=System.Convert.ToBoolean(int.Parse(tag[i++]));
-			_size.x=float.Parse(tag[i++]);
-			_size.y=float.Parse(tag[i++]);
+			_size.x=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_size.y=float.Parse(tag[i++], CultureInfo.InvariantCulture);
 			_weight=int.Parse(tag[i++]);
-			_scale=float.Parse(tag[i++]);
+			_scale=float.Parse(tag[i++], CultureInfo.InvariantCulture);
 			
 			// 사용하지 않는 항목 2개
             i+=2;
 
-			_vShoot.x=float.Parse(tag[i++]);
-			_vShoot.y=float.Parse(tag[i++]);
+			_vShoot.x=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_vShoot.y=float.Parse(tag[i++], CultureInfo.InvariantCulture);
 			// These flags are parsed as the words "true" or "false", not as 0 or 1.
 			_isShadow=bool.Parse(tag[i++]);
-			_shadowScale=float.Parse(tag[i++]);
-			_color.r=float.Parse(tag[i++]);
-			_color.g=float.Parse(tag[i++]);
-			_color.b=float.Parse(tag[i++]);
+			_shadowScale=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_color.r=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_color.g=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_color.b=float.Parse(tag[i++], CultureInfo.InvariantCulture);
 			_color.a=1;
 			_prefName=tag[i++];
 			_work=int.Parse(tag[i++]);
 			_isHead=bool.Parse(tag[i++]);
-			_picsize=float.Parse(tag[i++]);
-			_colliderSize.x=float.Parse(tag[i++]);
-			_colliderSize.y=float.Parse(tag[i++]);
-			_colliderPos.x=float.Parse(tag[i++]);
-			_colliderPos.y=float.Parse(tag[i++]);
+			_picsize=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_colliderSize.x=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_colliderSize.y=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_colliderPos.x=float.Parse(tag[i++], CultureInfo.InvariantCulture);
+			_colliderPos.y=float.Parse(tag[i++], CultureInfo.InvariantCulture);
 			_iconPath=tag[i++];
 
 			_damageEffect=tag[i++];

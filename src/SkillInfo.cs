@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -121,45 +122,45 @@ public class SkillInfo
 		_strBulletSprite = tag[_idx++];
 		_slot = int.Parse(tag[_idx++]);
 		_reload = int.Parse(tag[_idx++]);
-		_reloadtime = float.Parse(tag[_idx++]);
-		_knockback = float.Parse(tag[_idx++]);
-		_cooltime = float.Parse(tag[_idx++]);
+		_reloadtime = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_knockback = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_cooltime = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
 
 		_shootnum = int.Parse(tag[_idx++]);
-		_shootdelaytime = float.Parse(tag[_idx++]);
-		_shootradius = float.Parse(tag[_idx++]);
-		_shootaddy = float.Parse(tag[_idx++]);
+		_shootdelaytime = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_shootradius = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_shootaddy = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
 
 		_flytype = int.Parse(tag[_idx++]);
 		_targettype = int.Parse(tag[_idx++]);
 		// Boolean.Parse accepts "True"/"False" in any case and throws on anything else.
 		_isShellEffect = Boolean.Parse(tag[_idx++]);
 		
-		_attackpow = float.Parse(tag[_idx++]);
-		_lifetime = float.Parse(tag[_idx++]);
-		_range = float.Parse(tag[_idx++]);
-		_speed = float.Parse(tag[_idx++]);
-		_rotspeed = float.Parse(tag[_idx++]);
-		_gravity = float.Parse(tag[_idx++]);
-		_gravity_y = float.Parse(tag[_idx++]);
+		_attackpow = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_lifetime = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_range = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_speed = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_rotspeed = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_gravity = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_gravity_y = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
 
-		_explosionPow = float.Parse(tag[_idx++]);
-		_explosionRad = float.Parse(tag[_idx++]);
+		_explosionPow = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_explosionRad = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
 		// Accepts an enum member name or a number. Names are case-sensitive, and an unknown name
 		// throws.
 		_debufType = (DEBUFTYPE)Enum.Parse(typeof(DEBUFTYPE), tag[_idx++]);
-		_ticPower = float.Parse(tag[_idx++]);
-		_ticTime = float.Parse(tag[_idx++]);
+		_ticPower = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_ticTime = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
 		
-		_size.x = float.Parse(tag[_idx++]);
-		_size.y = float.Parse(tag[_idx++]);
-		_scale = float.Parse(tag[_idx++]);
-		_colPos.x = float.Parse(tag[_idx++]);
-		_colPos.y = float.Parse(tag[_idx++]);
-		_colSize.x = float.Parse(tag[_idx++]);
-		_colSize.y = float.Parse(tag[_idx++]);
+		_size.x = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_size.y = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_scale = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_colPos.x = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_colPos.y = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_colSize.x = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_colSize.y = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
 		// The file has _fall after the collider values, which differs from the field order.
-		_fall = float.Parse(tag[_idx++]);
+		_fall = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
 
 		_effHit = tag[_idx++];
 		_effShoot = tag[_idx++];

@@ -219,21 +219,19 @@ public class UIGame2 : MonoBehaviour {
 		_imageDamage.gameObject.SetActive ( hpRate <= 0.4f );
 
 		int reload = _player.curSkill != null ? _player.curSkill._info._reload : 0;
-		_textReload.text = (reload - _player.curSkill._reload) + " / " + reload;
+		_textReload.text = (_player.curSkill != null ? reload - _player.curSkill._reload : 0) + " / " + reload;
 		WaveInfo curWave = GameManager.Instance ().GetCurWave ();
 		_textEnemyCount.text = (curWave._count - GameManager.Instance ()._curKillCount).ToString();
 
-		string gold = _goldView.ToString("C0" );
-		// Currency format with no decimals, e.g. "$1,250", then the first character (the currency
-		// symbol) is dropped; assumes a culture where the symbol comes first as a single
-		// character.
-		_textGoldCount.text = gold.Substring(1);
+		string gold = _goldView.ToString("N0" );
+		// Number format with no decimals, e.g. "1,250".
+		_textGoldCount.text = gold;
 		if( _goldView < GameData.Instance()._curMoney + GameManager.Instance()._moneyInGame ){
 			// Rises by one per frame, so a large gain takes that many frames to display.
 			_goldView++;
 		}
 
-		if( _player.curSkill._isReloading && !_reloadBar.gameObject.activeSelf ){
+		if( _player.curSkill != null && _player.curSkill._isReloading && !_reloadBar.gameObject.activeSelf ){
 			_reloadBar.StartReload( _player.curSkill );
 		}
 

@@ -14,10 +14,9 @@ public class UIGoldPanel : MonoBehaviour {
 		if( _gold <= -1 && _textGold != null && GameData.Instance() != null )
 		{
 			_gold = (_type == UPGRADETYPE.GOLD) ? GameData.Instance()._curMoney : GameData.Instance()._curCrystal;
-			// "C0" formats as currency with no decimals, and Substring(1) drops the first
-			// character, assumed to be a one-character currency symbol.
-			string strGold = _gold.ToString("C0");
-			_textGold.text = strGold.Substring(1);
+			// "N0" formats with group separators and no decimals.
+			string strGold = _gold.ToString("N0");
+			_textGold.text = strGold;
 		}
 		
 	}
@@ -45,8 +44,8 @@ public class UIGoldPanel : MonoBehaviour {
 			// Refreshed every frame so spending or earning shows at once; any type other than GOLD
 			// shows crystals.
 			_gold = (_type == UPGRADETYPE.GOLD) ? GameData.Instance()._curMoney : GameData.Instance()._curCrystal;
-			string strGold = _gold.ToString("C0");
-			_textGold.text = strGold.Substring(1);
+			string strGold = _gold.ToString("N0");
+			_textGold.text = strGold;
 		}
 	}
 }

@@ -80,7 +80,7 @@ public class UIMercPanel : MonoBehaviour {
 			return;
 		}
 
-		int idChar = GameData.Instance()._listMerc[i_index];
+		int idChar = _slot[i_index]._idChar;
 		if(idChar < 0 ) {
 			Debug.Log("Wrong Merc ID");
 			return;

@@ -33,8 +33,8 @@ public class UIPanelBuy : MonoBehaviour {
 
 		UpgradeLevel info = _info.GetNextLevelInfo();
 		
-		string str =  info._price.ToString("C0");
-		_textPrice.text = str.Substring(1);
+		string str =  info._price.ToString("N0");
+		_textPrice.text = str;
 
 		if(_info._upgradeType==UPGRADETYPE.GOLD) {
 		}

@@ -31,8 +31,8 @@ public class UIResultPanel : MonoBehaviour {
 		string str = _isWin ? "WIN" : "LOSE";
 		_textTitle.text = LanguageManager.Instance.GetTextValue( str );
 		Debug.Log( "ResultPanel : " + str );
-		// Only a win unlocks the next-mission button.
-		_nextButton.interactable = GameManager.Instance()._isWin;
+		// Only a win before the last mission unlocks the next-mission button.
+		_nextButton.interactable = GameManager.Instance()._isWin && GameManager.Instance()._curWave < 49;
 
 		timeBlack = 1.2f;
 		timeResultOpen = 0;

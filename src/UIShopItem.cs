@@ -185,8 +185,8 @@ public class UIShopItem : MonoBehaviour {
 		}
 		
 		UpgradeLevel tmInfoLevel = tmNextLevle != null ? tmNextLevle : tmCurLevel;
-		string priceString = tmInfoLevel != null ? tmInfoLevel._price.ToString("C0") : string.Empty;
-		_textPrice.text = priceString.Substring(1);
+		string priceString = tmInfoLevel != null ? tmInfoLevel._price.ToString("N0") : string.Empty;
+		_textPrice.text = priceString;
 		
 		if(_info._upgradeType == UPGRADETYPE.CRYSTAL) {
 			int PriceCrystal = _info._id - 210 + 1;

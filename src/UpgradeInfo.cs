@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 [System.Serializable]
@@ -158,15 +159,15 @@ public class UpgradeInfo {
 			}
 			_leveltype[0] = int.Parse(tag[x++]);
 			for( i = 0; i < 10; i++ )
-				_upLevel[i]._value[0] = float.Parse(tag[x++]);
+				_upLevel[i]._value[0] = float.Parse(tag[x++], CultureInfo.InvariantCulture);
 			// Level value2
 			_leveltype[1] = int.Parse(tag[x++]);
 			for( i = 0; i < 10; i++ )
-				_upLevel[i]._value[1] = float.Parse(tag[x++]);
+				_upLevel[i]._value[1] = float.Parse(tag[x++], CultureInfo.InvariantCulture);
 			// Level value3
 			_leveltype[2] = int.Parse(tag[x++]);
 			for( i = 0; i < 10; i++ )
-				_upLevel[i]._value[2] = float.Parse(tag[x++]);
+				_upLevel[i]._value[2] = float.Parse(tag[x++], CultureInfo.InvariantCulture);
 			
 			return true;
 		}

@@ -297,8 +297,7 @@ public class UpgradeManager : MonoBehaviour {
 		Skill skill = null;
 		SkillInfo skillInfo = null;
 		
-		// The mercenary is looked up by the first level type column, not by _idMerc.
-		Character merc = GameManager.Instance().GetMerc(i_info._leveltype[0]);
+		Character merc = GameManager.Instance().GetMerc(i_info._idMerc);
 		if( merc != null && merc._skill != null && merc._skill.Length > 0)
 		{
 			skill = merc._skill[0];

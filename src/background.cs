@@ -20,7 +20,7 @@ public class Background : MonoBehaviour {
 			if(index < 0) index = 0;
 			if(index > 4) index = 4;
 
-		_sprBack[0].sprite	= _backgrounds[index]._sprites[0];
+		_sprBack[0].sprite	= info._sprites[index];
 	}
 	
 	// Update is called once per frame

@@ -180,6 +180,7 @@ public class PlatformBridge : GameTest
 		Assert.Equal("u1", GameData.Instance()._curAccount);
 		Assert.Equal(SCENETYPE.MISSION, SceneManager.Instance().GetCurrentScene());
 		bridge.onLoginResult(answer);
+		Assert.False(bridge._isLogin);
 		Assert.Equal("u1", GameData.Instance()._curAccount);
 		Assert.Equal(SCENETYPE.MAIN, SceneManager.Instance().GetCurrentScene());
 		UnityEngine.Object.Destroy(canvas);

@@ -23,22 +23,29 @@ public class Battle
 		Assert.Contains("Gunner FRIEND", battle);
 	}
 
+	/// <summary>Fires at the first enemy on the screen until the battle ends; returns the result screen.</summary>
+	static string FireUntilTheEnd(Player i_player)
+	{
+		string screen = i_player.Show();
+		for(int i = 0; i < 300 && !screen.Contains("ResultTitle"); i++)
+		{
+			List<string> enemies = Player.Enemies(screen);
+			if(enemies.Count > 0) i_player.Do("click Shoot " + enemies[0]);
+			i_player.Do("wait 0.4");
+			screen = i_player.Show();
+		}
+		i_player.Do("wait 1");
+		screen = i_player.Show();
+		i_player.End();
+		return screen;
+	}
+
 	[Fact]
 	public void BattleIsWonByFiringAtTheEnemies()
 	{
 		Player player = new Player().Start();
 		player.Do(Player.Guest, "click Area1", "wait 1", "click Next", "wait 1", "click Start", "wait 4");
-		string screen = player.Show();
-		for(int i = 0; i < 300 && !screen.Contains("ResultTitle"); i++)
-		{
-			List<string> enemies = Player.Enemies(screen);
-			if(enemies.Count > 0) player.Do("click Shoot " + enemies[0]);
-			player.Do("wait 0.4");
-			screen = player.Show();
-		}
-		player.Do("wait 1");
-		screen = player.Show();
-		player.End();
+		string screen = FireUntilTheEnd(player);
 		Assert.Contains("text ResultTitle: Victory", screen);
 		Assert.Contains("text FirstClearGold: 200", screen);
 		Assert.Contains("text NextMission: Mission 2", screen);
@@ -46,6 +53,23 @@ public class Battle
 		Assert.Equal(1, prefs["Guest_mapDifClear0_0"].GetInt32());
 		Assert.Equal(1, prefs["Guest_mapActive1"].GetInt32());
 		Assert.Equal(99998888 + 200 + 100 + 30, prefs["Guest_curMoney"].GetInt32());
+	}
+
+	[Fact]
+	public void LastMissionWonOffersNoNextMission()
+	{
+		Dictionary<string, object> prefs = Hired();
+		prefs["Guest_missionMax0"] = 48;
+		prefs["Guest_upLevel0"] = 4;
+		prefs["Guest_upLevel11"] = 0;
+		prefs["Guest_upLevel30"] = 2;
+		for(int map = 0; map < 50; map++) prefs["Guest_mapActive" + map] = 1;
+		Player player = new Player().Saved(prefs).Start();
+		player.Do(Player.Guest, "click Area5", "wait 1", "click Map10", "click Next", "wait 1", "click Merc1", "click Merc2", "click Start", "wait 4");
+		string screen = FireUntilTheEnd(player);
+		Assert.Contains("text ResultTitle: Victory", screen);
+		Assert.Contains("text NextMission: Mission Ending", screen);
+		Assert.Contains("button Next (disabled)", screen);
 	}
 
 	[Fact]

@@ -91,6 +91,7 @@ public class BattleRules : GameTest
 		BulletManager bullets = new GameObject("BulletManager").AddComponent<BulletManager>();
 		bullets._prefBullet = (GameObject)Resources.Load("Prefabs/Bullet");
 		bullets._bulletpoolParent = new GameObject("Pool");
+		Assert.Same(bullets, BulletManager.Instance());
 		Frames(1);
 		Character shooter = Unit(FACTION.FRIEND);
 		shooter._reduceReload = 0.5f;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -30,6 +31,20 @@ public class Data
 		Assert.All(new[] { 51, 52, 53, 54, 56, 57 }, id => Assert.Contains(id, skills));
 		Assert.All(_upgrades.Where(u => u._idSkill >= 0), u => Assert.Contains(u._idSkill, skills));
 		Assert.All(_skills.SelectMany(s => new[] { s._sndHit, s._sndShoot }).Where(p => p != "0"), p => Assert.NotNull(Resources.Load(p)));
+	}
+
+	[Fact]
+	public void TablesReadTheSameWhereTheDeviceWritesADecimalComma()
+	{
+		CultureInfo device = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		ObjInfo hero = Load<ObjInfo>("ObjInfo2", 1, (o, t) => o.Load(t))[0];
+		SkillInfo pistol = Load<SkillInfo>("SkillInfo", 1, (o, t) => o.Load(t))[0];
+		UpgradeInfo reload = Load<UpgradeInfo>("UpgradeInfo2", 1, (o, t) => o.Load(t)).Single(u => u._id == 34);
+		CultureInfo.CurrentCulture = device;
+		Assert.Equal(new Vector2(1.2f, 1.3f), hero._vShoot);
+		Assert.Equal(1.5f, pistol._reloadtime);
+		Assert.Equal(0.1f, reload._upLevel[0]._value[0]);
 	}
 
 	[Fact]

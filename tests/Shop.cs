@@ -23,6 +23,13 @@ public class Shop
 		Assert.Contains("text GoldCount: 4,000", screen);
 		Assert.Equal(0, player.Prefs()["Guest_upLevel10"].GetInt32());
 		Assert.Contains("Tapjoy placement shown: OfferWall", player.Errors);
+
+		Player german = Saved();
+		german.Settings["LC_ALL"] = "de_DE.UTF-8";
+		screen = Player.LastScreen(german.Play(ToShop.Concat(new[] { "click TabMerc", "click Buy1", "wait 0.2", "show" }).ToArray()));
+		Assert.Contains("text Price2: 2.500", screen);
+		Assert.Contains("text BuyPrice: 1.000", screen);
+		Assert.Contains("text GoldCount: 5.000", screen);
 	}
 
 	[Fact]
