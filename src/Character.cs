@@ -411,9 +411,9 @@ public class Character : MonoBehaviour
 		if(power>0) 
 		{
 			int rnd=Random.Range(0, 100);
-			// The roll runs from 0 to 99 inclusive and is compared with <=, so a rate of 5 gives a
-			// 6% chance; a critical hit doubles the damage.
-			if(rnd<=i_shooter._criticalRate)
+			// The roll runs from 0 to 99 inclusive and is compared with <, so a rate of 5 gives a
+			// 5% chance; a critical hit doubles the damage.
+			if(rnd<i_shooter._criticalRate)
 			{
 				power*=2;
 				bCritical=true;

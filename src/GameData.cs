@@ -253,11 +253,11 @@ public class GameData
 			int index = (int)i_curDifficulty;
 
 			// This check runs before the flag is set further down. Stars and first-clear gold
-			// therefore apply only on the first clear of this difficulty. Stars are difficulty +
-			// 1, e.g. HARD gives 3.
+			// therefore apply only on the first clear of this difficulty. Stars are the highest
+			// difficulty cleared + 1, e.g. HARD gives 3.
 			if(_mapdata[_curMission]._isDiffClear[index] == false)
 			{
-				_mapdata[_curMission]._starCount = (int)i_curDifficulty + 1;
+				_mapdata[_curMission]._starCount = Mathf.Max(_mapdata[_curMission]._starCount, (int)i_curDifficulty + 1);
 			}
 
 			WaveInfo wave = WaveManager.Instance().Get(_curMission);

@@ -28,12 +28,11 @@ public class TapjoyManager : MonoBehaviour
 		return _instance;
 	}
 
-	void Start ()
+	void OnEnable ()
 	{
 		_msg = string.Empty;
 
-		// Start runs once per object, so handlers removed in OnDisable are not added back when the
-		// object is re-enabled.
+		// Added on every enable, as OnDisable removes them.
 		Tapjoy.OnConnectSuccess += HandleConnectSuccess;
 		Tapjoy.OnConnectFailure += HandleConnectFailure;
 

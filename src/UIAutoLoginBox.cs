@@ -53,9 +53,10 @@ public class UIAutoLoginBox : MonoBehaviour
 
     void AutoLogin(string i_strAccessKey)
     {
-        // The handler is added before every request and removed in OnHttpRequest, so each request
-        // gets one callback; a second click before the reply adds it twice.
+        // The handler is added once before a request and removed in OnHttpRequest, so a second
+        // click before the reply still gets one callback.
         var hp = WWWHelper.Instance;
+        hp.OnHttpRequest -= OnHttpRequest;
         hp.OnHttpRequest += OnHttpRequest;
         dic.Clear();
         dic.Add("appcode", "3");

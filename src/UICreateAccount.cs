@@ -63,7 +63,8 @@ public class UICreateAccount : MonoBehaviour
             return;
         }
         WWWHelper hp = WWWHelper.Instance;
-        // Added once per request and removed again in OnHttpRequest.
+        // Added once, however many requests wait, and removed again in OnHttpRequest.
+        WWWHelper.Instance.OnHttpRequest -= OnHttpRequest;
         WWWHelper.Instance.OnHttpRequest += OnHttpRequest;
 
         // dic is cleared after posting, so it starts empty here; Add would throw on a duplicate

@@ -88,10 +88,10 @@ public class UIGame2 : MonoBehaviour {
 		_panelMenu.SetActive( !_panelMenu.activeSelf );
 		_btnShoot.SetActive( !_panelMenu.activeSelf );
 		Time.timeScale = _panelMenu.activeSelf ? 0 : 1;
-		_isMenu = true;
+		_isMenu = _panelMenu.activeSelf;
 		SoundManager.Instance().playUIClickSound();
 		
-		if(TapjoyManager.Instance() != null)
+		if(_isMenu && TapjoyManager.Instance() != null)
 		{
 		print("Tapjoy - pause");
 			if (TapjoyManager.Instance().IsContentAvailable(_pausePlacement))

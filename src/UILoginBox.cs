@@ -55,6 +55,7 @@ public class UILoginBox : MonoBehaviour
     void Login()
     {
         WWWHelper hp = WWWHelper.Instance;
+        hp.OnHttpRequest -= OnHttpRequest;
         hp.OnHttpRequest += OnHttpRequest;
 
         dic.Clear();

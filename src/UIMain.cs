@@ -74,6 +74,7 @@ public class UIMain : MonoBehaviour
     }
     public void OnMessageCancel(int i_idMessage)
     {
+        _isStartLogin = true;
     }
 
     public void OnClickLogin()

@@ -10,7 +10,9 @@ public class UIManager : MonoBehaviour {
 
 	void Awake()
 	{
-		// The instance placed in the scene wins over the prefab fallback and survives scene loads.
+		// The instance placed in the scene wins over the prefab fallback or an earlier one, and
+		// survives scene loads.
+		if( _instance != null && _instance != this ) Destroy( _instance.gameObject );
 		_instance = this;
 		DontDestroyOnLoad(this.gameObject);
 	}

@@ -35,7 +35,7 @@ public class UIMercPanel : MonoBehaviour {
 		
 		InitSlotButton();
 
-		_panelWarning.SetActive(count <= 0 ? true : false);
+		_panelWarning.SetActive(curSlot <= 0 ? true : false);
 	}
 	
 	public void InitSlotButton() {
@@ -44,7 +44,7 @@ public class UIMercPanel : MonoBehaviour {
 		for(int i = 0; i < count; i ++) {
 			int idMerc = GameData.Instance()._listMerc[i];
 
-			if(idMerc >= 0 ) {
+			if(idMerc >= 0 && UpgradeManager.Instance().GetMercInfo(idMerc) != null) {
 				int partySlot = IsInParty(idMerc);
 				_slot[curSlot].SetPartySlot(partySlot);
 				curSlot ++;

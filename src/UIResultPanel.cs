@@ -136,8 +136,9 @@ public class UIResultPanel : MonoBehaviour {
 			timeResultOpen -= Time.deltaTime;
 
 			Color alpha = _imageBack.color;
-			// This darkened colour is computed but never assigned back to the image.
+			// Darkens by 10% of the colour each frame.
 			alpha.r = alpha.g = alpha.b = alpha.r + (0 - alpha.r) * 0.1f;
+			_imageBack.color = alpha;
 
 			if( timeResultOpen < 0 ){
 				_panelWin.SetActive( false );

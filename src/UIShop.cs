@@ -57,6 +57,7 @@ public class UIShop : MonoBehaviour {
 	public void OnClickFree(){
 		Debug.Log ("OnClickFree");
 		SoundManager.Instance().playUIClickSound();
+		if(TapjoyManager.Instance() == null) return;
 		
 		// Tap Jay
 		TapjoyManager.Instance().ShowPlacement(_placement);
@@ -113,6 +114,7 @@ public class UIShop : MonoBehaviour {
 				}
 
 				GameData.Instance ()._curMoney += resultMoney;
+				_textGold.text = GameData.Instance()._curMoney.ToString();
 
 				GameData.Instance().Save ();
 			}
