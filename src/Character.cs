@@ -109,7 +109,7 @@ public class Character : MonoBehaviour
 			Vector3 pos=_shootObj.transform.localPosition;
 			// The shoot point goes on +x when facing left and on -x otherwise; this matches the
 			// facing flips used elsewhere.
-			pos.x=(_dir==DIR.DIR_LEFT ? Mathf.Abs(pos.x) : -Mathf.Abs(pos.x));
+			pos.x=(_dir==DIR.TOLEFT ? Mathf.Abs(pos.x) : -Mathf.Abs(pos.x));
 			_shootObj.transform.localPosition=pos;
 		}
 	}
@@ -212,7 +212,7 @@ public class Character : MonoBehaviour
 			Vector3 v=_shootObj.transform.localPosition;
 			v.x=_objinfo._vShoot.x;
 			v.y=_objinfo._vShoot.y;
-			v.x=(_dir==DIR.DIR_LEFT ? v.x : -v.x);
+			v.x=(_dir==DIR.TOLEFT ? v.x : -v.x);
 			_shootObj.transform.localPosition=v;
 		}
 		
@@ -333,7 +333,7 @@ public class Character : MonoBehaviour
 		Vector3 dest=Camera.main.WorldToScreenPoint(transform.position);
 		dest.x/=Screen.width;
 		dest.y/=Screen.height;
-		dest.x+=(_dir==DIR.DIR_LEFT ? 1.0f : -1.0f);
+		dest.x+=(_dir==DIR.TOLEFT ? 1.0f : -1.0f);
 		Attack(_curSkill, dest);
 	}
 	
@@ -357,7 +357,7 @@ public class Character : MonoBehaviour
 			case 3:			vShoot.x=1.2f;	vShoot.y=0.9f;	break;
 			case 4:			vShoot.x=1.2f;	vShoot.y=1.3f;	break;
 			}
-			vShoot.x=(_dir==DIR.DIR_LEFT ? vShoot.x : -vShoot.x);
+			vShoot.x=(_dir==DIR.TOLEFT ? vShoot.x : -vShoot.x);
 			_shootObj.transform.localPosition=vShoot;
 		}
 		
@@ -376,7 +376,7 @@ public class Character : MonoBehaviour
 					obj.transform.position=v;
 					EffectBounce bounce=obj.GetComponent<EffectBounce>();
 					bounce.SetFloorY(transform.position.y);
-					if(_dir==DIR.DIR_LEFT)
+					if(_dir==DIR.TOLEFT)
 						bounce.SetSpeedX(-60, -30);
 					else
 						bounce.SetSpeedX(30, 60);
@@ -435,7 +435,7 @@ public class Character : MonoBehaviour
 				 transform.position=vKnockback;
 			}
 			
-			if(sk._info._debufType!=DebufInfo.Type.NONE)
+			if(sk._info._debufType!=DEBUFTYPE.NONE)
 			{
 				AddDebuf(sk, i_shooter);
 			}

@@ -1,5 +1,4 @@
 // 게임 전체에서 사용하는 열거형 정의
-global using DEBUFTYPE = DebufInfo.Type;
 
 public enum SCENETYPE
 {
@@ -24,17 +23,13 @@ public enum DIR
 {
 	  TORIGHT = 0
 	, TOLEFT
-	, DIR_LEFT = TOLEFT
 }
 
-public class DebufInfo
+public enum DEBUFTYPE
 {
-	public enum Type
-	{
-		  NONE = 0
-		, SLOW
-		, STUN
-	}
+	  NONE = 0
+	, SLOW
+	, STUN
 }
 
 // 업그레이드 테이블의 레벨 타입 (UpgradeInfo._leveltype)

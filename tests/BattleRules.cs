@@ -19,7 +19,7 @@ public class BattleRules : GameTest
 		return ch;
 	}
 
-	static SkillInfo Gun(float i_knockback = 0, DebufInfo.Type i_debuf = DebufInfo.Type.NONE)
+	static SkillInfo Gun(float i_knockback = 0, DEBUFTYPE i_debuf = DEBUFTYPE.NONE)
 	{
 		return new SkillInfo { _attackpow = 10, _shootnum = 1, _speed = 1, _range = 1, _lifetime = 1, _knockback = i_knockback, _debufType = i_debuf, _ticTime = 3, _ticPower = 2,
 			_strBulletSprite = "0", _effHit = "0", _effShoot = "0", _effTail = "0", _sndHit = "0", _sndShoot = "0" };
@@ -70,7 +70,7 @@ public class BattleRules : GameTest
 	public void DebuffTicksOncePerSecondAndSlowsOrStuns()
 	{
 		Character shooter = Unit(FACTION.FRIEND), target = Unit(FACTION.ENEMY);
-		target.Damage(Shot(Gun(0, DebufInfo.Type.SLOW), shooter), shooter, 0, false);
+		target.Damage(Shot(Gun(0, DEBUFTYPE.SLOW), shooter), shooter, 0, false);
 		Debuf slow = target._debuf[0];
 		Assert.True(slow._isActive);
 		Assert.Equal(0.5f, slow.Speed());
@@ -79,7 +79,7 @@ public class BattleRules : GameTest
 		for(int i = 0; i < 60; i++) slow.Update();
 		Assert.Equal(94, target._hp);
 		Assert.False(slow._isActive);
-		target.Damage(Shot(Gun(0, DebufInfo.Type.STUN), shooter), shooter, 0, false);
+		target.Damage(Shot(Gun(0, DEBUFTYPE.STUN), shooter), shooter, 0, false);
 		Assert.Equal(0f, target._debuf[0].Speed());
 		target.Damage(Shot(Gun(), shooter), shooter, 0, false);
 		Assert.False(target._debuf[1]._isActive);
