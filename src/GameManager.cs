@@ -162,7 +162,7 @@ public class GameManager : MonoBehaviour
     {
     	if(null == _instance)
     	{
-    		GameObject go = (GameObject)GameObject.Instantiate((GameObject)Resources.Load ("Prefabs/GameManager"));
+    		GameObject go = GameObject.Instantiate((GameObject)Resources.Load ("Prefabs/GameManager"));
     		DontDestroyOnLoad(go);
     		_instance = go.GetComponent<GameManager>();
     	}
@@ -188,7 +188,7 @@ public class GameManager : MonoBehaviour
 		GameObject go = GameObject.Find("Canvas");
 		if(go != null)
 		{
-			_uiGame = (UIGame2)go.GetComponent<UIGame2>();
+			_uiGame = go.GetComponent<UIGame2>();
 		}
 
 

@@ -48,7 +48,7 @@ public class SoundManager  : MonoBehaviour {
 
 	SoundObject CreateNew()
 	{
-		GameObject o = (GameObject)Instantiate(_prefSountObject);
+		GameObject o = Instantiate(_prefSountObject);
 		o.name = "Sound_" + (_listSound.Count);
 
 		o.transform.SetParent(transform);

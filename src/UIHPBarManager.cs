@@ -42,7 +42,7 @@ public class UIHPBarManager : MonoBehaviour {
 	{
 		GameObject obj = null;
 		if( _queueHPBar.Count <= 0 ){
-			obj = GameObject.Instantiate( _prefHPBar ) as GameObject;
+			obj = GameObject.Instantiate( _prefHPBar );
 			if( obj != null ){
 				// The bars are children of this object, and every created bar is also kept in the
 				// list.

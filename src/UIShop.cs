@@ -195,7 +195,7 @@ public class UIShop : MonoBehaviour {
 				}
 
 				if(itemObj == null) {
-					itemObj = Instantiate(_prefListItem) as GameObject;
+					itemObj = Instantiate(_prefListItem);
 				}
 				
 				itemObj.SetActive(true);

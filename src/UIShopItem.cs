@@ -147,7 +147,7 @@ public class UIShopItem : MonoBehaviour {
 					_textStatus.color = new Color(0.8f, 0.1f, 0.1f);
 					isValidBuy = false;
 				}
-				if(GameData.Instance()._missionMax[(int)clearGameLevelNeed] < _info._waveLimit-1 &&  _info._waveLimit > 0) {  // 230 과 231사이 숫자이면 가능.
+				if(GameData.Instance()._missionMax[clearGameLevelNeed] < _info._waveLimit-1 &&  _info._waveLimit > 0) {  // 230 과 231사이 숫자이면 가능.
 					if(_textStatus.text.Length > 0) {
 						_textStatus.text += "\n";
 					}

@@ -9,7 +9,7 @@ public class UIShopList : MonoBehaviour {
 	}
 
 	public void CreateShopItem() {
-		GameObject itemObj = Instantiate(_prefShopItem) as GameObject;
+		GameObject itemObj = Instantiate(_prefShopItem);
 	}
 	
 	void Update () {

@@ -11,7 +11,7 @@ public class WFX_ParticleMeshBillboard : MonoBehaviour
 	{
 		// Works on a copy of the renderer's mesh so the per-frame vertex rewrites leave the shared
 		// mesh asset untouched.
-		mesh = Instantiate(GetComponent<ParticleSystemRenderer>().mesh) as Mesh;
+		mesh = Instantiate(GetComponent<ParticleSystemRenderer>().mesh);
 		GetComponent<ParticleSystemRenderer>().mesh = mesh;
 		
 		// Keeps the unrotated vertices; each frame rotates from these, so rotations never
