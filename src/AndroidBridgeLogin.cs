@@ -143,8 +143,7 @@ public class AndroidBridgeLogin : MonoBehaviour
 	{
 		strLabelPayment = "Result of Login request = "+strParam;
 		print(strLabelPayment);
-		Dictionary<string , object> dicTemp = new Dictionary<string, object>();
-		dicTemp = MyJson.Read(strParam);
+		Dictionary<string , object> dicTemp = MyJson.Read(strParam);
 
 		// Zero means success. Throws if CODE is absent or not an integer.
 		int nRet = int.Parse(dicTemp["CODE"].ToString());

@@ -85,7 +85,7 @@ public class GameManager : MonoBehaviour
     	_instance = this;
     	DontDestroyOnLoad(gameObject);
 
-        UpgradeManager upgradeManager = UpgradeManager.Instance();
+        UpgradeManager.Instance();
 
     	StartCoroutine(Init());
     }

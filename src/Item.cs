@@ -11,6 +11,6 @@ public class Item{
 	public Item() {
 		_idUpgrade			= 0;
 		_idSkill			= 0;
-		_idUpgrade			= 0;
+		_count				= 0;
 	}
 }

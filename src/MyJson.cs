@@ -12,8 +12,7 @@ public class MyJson
 	// json 형태의 문자열로 바꿔줌
 	public static string Write(Dictionary<string, object> dic)
 	{
-		string json = JsonWriter.Serialize(dic);
-		return json;
+		return JsonWriter.Serialize(dic);
 	}
 
 	/// <summary>
@@ -21,7 +20,6 @@ public class MyJson
 	/// </summary>
 	public static Dictionary<string, object> Read(string json)
 	{
-		var dic = JsonReader.Deserialize<Dictionary<string, object>>(json);
-    	return dic;
+		return JsonReader.Deserialize<Dictionary<string, object>>(json);
 	}
 }

@@ -151,7 +151,7 @@ public class UIAutoLoginBox : MonoBehaviour
             case 101:
                 // Throws if the reply has no "code" field or a non-numeric one; only code 0 counts
                 // as success.
-                int code = int.Parse(dicJson["code"].ToString()); ;
+                int code = int.Parse(dicJson["code"].ToString());
                 if (code == 0)
                 {
                     Dictionary<string, object> i_result = (Dictionary<string, object>)dicJson["result"];

@@ -62,7 +62,6 @@ public class UICreateAccount : MonoBehaviour
             _panelMsgBox.gameObject.SetActive(true);
             return;
         }
-        WWWHelper hp = WWWHelper.Instance;
         // Added once, however many requests wait, and removed again in OnHttpRequest.
         WWWHelper.Instance.OnHttpRequest -= OnHttpRequest;
         WWWHelper.Instance.OnHttpRequest += OnHttpRequest;
@@ -115,7 +114,7 @@ public class UICreateAccount : MonoBehaviour
         }
         Debug.Log("OnJoin " + www.text);
         dicJson = MyJson.Read(www.text);
-        int code = int.Parse(dicJson["code"].ToString()); ;
+        int code = int.Parse(dicJson["code"].ToString());
         if (code == 0)
         {
             // On success the player is sent to the login panel to sign in; joining does not log

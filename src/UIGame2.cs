@@ -43,7 +43,6 @@ public class UIGame2 : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		GameManager gm = GameManager.Instance ();
 		_player = GameManager.Instance()._player;
 		_defence = GameManager.Instance()._defence;
 

@@ -142,7 +142,7 @@ public class UILoginBox : MonoBehaviour
         switch (id)
         {
             case 100:
-                int code = int.Parse(dicJson["code"].ToString()); ;
+                int code = int.Parse(dicJson["code"].ToString());
                 if (code == 0)
                 {
                     Dictionary<string, object> i_result = (Dictionary<string, object>)dicJson["result"];
@@ -174,7 +174,7 @@ public class UILoginBox : MonoBehaviour
             // Nothing in this class sends id 101, so this branch only runs if a shared request
             // with that id comes back while subscribed.
             case 101:
-                int code1 = int.Parse(dicJson["code"].ToString()); ;
+                int code1 = int.Parse(dicJson["code"].ToString());
                 if (code1 == 0)
                 {
                     Dictionary<string, object> i_result = (Dictionary<string, object>)dicJson["result"];

@@ -86,8 +86,7 @@ public class UIMain : MonoBehaviour
 
     void OnLoginResult(string i_strParam)
     {
-        Dictionary<string, object> json = new Dictionary<string, object>();
-        json = MyJson.Read(i_strParam);
+        Dictionary<string, object> json = MyJson.Read(i_strParam);
 
         // Keys are upper case here, unlike the auth server replies; a missing key throws.
         int code = int.Parse(json["CODE"].ToString());

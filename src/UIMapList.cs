@@ -21,7 +21,7 @@ public class UIMapList : MonoBehaviour {
 	
 		_selected = 0;
 
-		GameManager gm = GameManager.Instance();
+		GameManager.Instance();
 
 		OnClickMap(0);
 	}
@@ -66,8 +66,6 @@ public class UIMapList : MonoBehaviour {
 		}
 		float selectButtonScale = 1.2f;
 		_mapObj[i_index].transform.localScale = new Vector3(selectButtonScale,selectButtonScale,selectButtonScale);
-
-		UIMapButton mb = _mapObj[i_index].GetComponent<UIMapButton>();
 
 		for(int i=0; i<3; i++) {
 			Toggle toggle = _levelObj[i].GetComponent<Toggle>();

@@ -199,8 +199,7 @@ public class UIMission : MonoBehaviour {
 	}
 
 	public void OnMessageOK(int i_idMessage) {
-		int idMessage = i_idMessage;
-		switch(idMessage) {
+		switch(i_idMessage) {
 		case 101:
 		{
 			if(_androidlogin!=null) {
@@ -227,8 +226,7 @@ public class UIMission : MonoBehaviour {
 	// platform 로그인 결과
 	void OnLoginResult(string i_strParam) {
 
-		Dictionary<string, object> dict = new Dictionary<string, object>();
-		dict = MyJson.Read(i_strParam);
+		Dictionary<string, object> dict = MyJson.Read(i_strParam);
 		int state = int.Parse(dict["CODE"].ToString());
 		string loginType = dict["PARAM_LOGIN_TYPE"].ToString();
 		

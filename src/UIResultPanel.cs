@@ -38,7 +38,6 @@ public class UIResultPanel : MonoBehaviour {
 		timeResultOpen = 0;
 
 		int mode = (int)GameManager.Instance()._curLevel;
-		MapData map = GameData.Instance()._mapdata[GameManager.Instance()._curWave];
 		bool isFirst = GameManager.Instance ()._isFirstClear;
 		bool isPrevClear = GameData.Instance()._isClear[ (int)GameManager.Instance()._curLevel ];
 		WaveInfo wave = WaveManager.Instance().Get( GameManager.Instance()._curWave );

@@ -141,8 +141,7 @@ public class UIShop : MonoBehaviour {
 		for(int i = 0; i < _imageTagToggle.Length; i++) {
 			_imageTagToggle[i].sprite = _sprTagOff;
 		}
-		int p_type = (int)i_type;
-		_imageTagToggle[p_type].sprite = _sprTagOn;
+		_imageTagToggle[(int)i_type].sprite = _sprTagOn;
 		
 		// 선택한 업그레이드 타입의 아이템만 리스트에 보여줌
 		Transform tmTranIUI;
@@ -215,8 +214,7 @@ public class UIShop : MonoBehaviour {
 
 	// 결제시스템 리턴 함수 안드로이드 Nexus10, LG G2
 	private void OnPurchaseResult(string i_strParam) {
-		Dictionary<string, object> result = new Dictionary<string, object>();
-		result = MyJson.Read(i_strParam);
+		Dictionary<string, object> result = MyJson.Read(i_strParam);
 		print ("UIShop.OnPurchaseResult0 : " + i_strParam);
 		// 결제 성공시 호출되는 부분
 		int resultCode = int.Parse( result["RESULT_CODE"].ToString() );

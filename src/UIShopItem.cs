@@ -81,8 +81,6 @@ public class UIShopItem : MonoBehaviour {
 		
 		UpgradeLevel tmNextLevle = _info.GetNextLevelInfo ();
 		UpgradeLevel tmCurLevel = _info.GetCurLevelInfo ();
-		bool btmStatView = _info._upgradeType == UPGRADETYPE.STATUS || 
-			_info._upgradeType == UPGRADETYPE.MERC || _info._upgradeType == UPGRADETYPE.ITEM ? true : false; 
 		
 		SkillInfo tmSInfo = SkillManager.Instance().Get(_info._idSkill);
 		if(_isViewStat == true && tmSInfo != null) {

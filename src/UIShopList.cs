@@ -9,7 +9,7 @@ public class UIShopList : MonoBehaviour {
 	}
 
 	public void CreateShopItem() {
-		GameObject itemObj = Instantiate(_prefShopItem);
+		Instantiate(_prefShopItem);
 	}
 	
 	void Update () {
