@@ -366,7 +366,7 @@ public class GameManager : MonoBehaviour
 			}
 		}
 
-		_uiGame.EngGame(i_isWin);
+		_uiGame.EndGame(i_isWin);
 	}
 
 	public void ClearGame()

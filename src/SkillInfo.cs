@@ -114,61 +114,61 @@ public class SkillInfo
 	/// </summary>
 	public bool Load( string[] tag )
 	{
-		int _idx = 0;
+		int idx = 0;
 		
-		_id = int.Parse(tag[_idx++]);
-		_name = tag[_idx++];
-		_strUISprite = tag[_idx++];
-		_strBulletSprite = tag[_idx++];
-		_slot = int.Parse(tag[_idx++]);
-		_reload = int.Parse(tag[_idx++]);
-		_reloadtime = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_knockback = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_cooltime = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_id = int.Parse(tag[idx++]);
+		_name = tag[idx++];
+		_strUISprite = tag[idx++];
+		_strBulletSprite = tag[idx++];
+		_slot = int.Parse(tag[idx++]);
+		_reload = int.Parse(tag[idx++]);
+		_reloadtime = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_knockback = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_cooltime = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
 
-		_shootnum = int.Parse(tag[_idx++]);
-		_shootdelaytime = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_shootradius = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_shootaddy = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_shootnum = int.Parse(tag[idx++]);
+		_shootdelaytime = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_shootradius = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_shootaddy = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
 
-		_flytype = int.Parse(tag[_idx++]);
-		_targettype = int.Parse(tag[_idx++]);
+		_flytype = int.Parse(tag[idx++]);
+		_targettype = int.Parse(tag[idx++]);
 		// Boolean.Parse accepts "True"/"False" in any case and throws on anything else.
-		_isShellEffect = Boolean.Parse(tag[_idx++]);
+		_isShellEffect = Boolean.Parse(tag[idx++]);
 		
-		_attackpow = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_lifetime = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_range = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_speed = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_rotspeed = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_gravity = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_gravity_y = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_attackpow = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_lifetime = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_range = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_speed = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_rotspeed = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_gravity = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_gravity_y = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
 
-		_explosionPow = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_explosionRad = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_explosionPow = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_explosionRad = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
 		// Accepts an enum member name or a number. Names are case-sensitive, and an unknown name
 		// throws.
-		_debufType = (DEBUFTYPE)Enum.Parse(typeof(DEBUFTYPE), tag[_idx++]);
-		_ticPower = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_ticTime = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_debufType = (DEBUFTYPE)Enum.Parse(typeof(DEBUFTYPE), tag[idx++]);
+		_ticPower = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_ticTime = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
 		
-		_size.x = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_size.y = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_scale = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_colPos.x = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_colPos.y = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_colSize.x = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
-		_colSize.y = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_size.x = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_size.y = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_scale = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_colPos.x = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_colPos.y = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_colSize.x = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
+		_colSize.y = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
 		// The file has _fall after the collider values, which differs from the field order.
-		_fall = float.Parse(tag[_idx++], CultureInfo.InvariantCulture);
+		_fall = float.Parse(tag[idx++], CultureInfo.InvariantCulture);
 
-		_effHit = tag[_idx++];
-		_effShoot = tag[_idx++];
-		_effTail = tag[_idx++];
-		_sndHit = tag[_idx++];
-		_sndShoot = tag[_idx++];
+		_effHit = tag[idx++];
+		_effShoot = tag[idx++];
+		_effTail = tag[idx++];
+		_sndHit = tag[idx++];
+		_sndShoot = tag[idx++];
 		// Rows are split only on '\n', so a '\r' at the end of a line stays in this last column.
-		_sndTail = tag[_idx++];
+		_sndTail = tag[idx++];
 		
 		return true;
 	}

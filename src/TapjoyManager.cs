@@ -107,21 +107,21 @@ public class TapjoyManager : MonoBehaviour
 	/// <summary>
 	/// True only when connected, the placement exists, and its content is both available and ready.
 	/// </summary>
-	public bool IsContentAvailable(TJPlacement i_placemet)
+	public bool IsContentAvailable(TJPlacement i_placement)
 	{
 		if(Tapjoy.IsConnected == false) return false;
-		if(i_placemet == null)
+		if(i_placement == null)
 		{
 			return false;
 		}
 		
-		if(i_placemet.IsContentAvailable() == false)
+		if(i_placement.IsContentAvailable() == false)
 		{
 			print ("Tapjoy - check : content not available");
 			return false;
 		}
 
-		return i_placemet.IsContentReady();
+		return i_placement.IsContentReady();
 	}
 
 	/// <summary>

@@ -154,7 +154,7 @@ public class UIAutoLoginBox : MonoBehaviour
                 int code = int.Parse(dicJson["code"].ToString());
                 if (code == 0)
                 {
-                    Dictionary<string, object> i_result = (Dictionary<string, object>)dicJson["result"];
+                    Dictionary<string, object> result = (Dictionary<string, object>)dicJson["result"];
 
                     // The account name is taken from the input field, not from the server reply.
                     GameData.Instance().Login(_inputAccount.text, true);

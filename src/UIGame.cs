@@ -113,7 +113,7 @@ public class UIGame : MonoBehaviour {
 		GameManager.Instance().Shoot();
 	}
 
-	public void EngGame( bool i_isWin )
+	public void EndGame( bool i_isWin )
 	{
 		string label = i_isWin ? "WIN" : "LOSE";
 		_textResult.text = SmartLocalization.LanguageManager.Instance.GetTextValue( label );

@@ -171,7 +171,7 @@ public class UIGame2 : MonoBehaviour {
 		GameManager.Instance().Shoot();
 	}
 
-	public void EngGame( bool i_isWin )
+	public void EndGame( bool i_isWin )
 	{
 		_btnShoot.SetActive( false );
 

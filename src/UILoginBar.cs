@@ -26,10 +26,10 @@ public class UILoginBar : MonoBehaviour
     {
         SoundManager.Instance().playUIClickSound();
         _strLastAccount = PlayerPrefs.GetString("last_account", string.Empty);
-        string _strAccessKey = PlayerPrefs.GetString("last_accesskey", string.Empty);
+        string strAccessKey = PlayerPrefs.GetString("last_accesskey", string.Empty);
 
         // Auto-login is offered only when both a last account and its access key are saved.
-        if (_strLastAccount != string.Empty && _strAccessKey != string.Empty)
+        if (_strLastAccount != string.Empty && strAccessKey != string.Empty)
         {
             gameObject.SetActive(false);
             _panelAutoLoginBox.SetActive(true);

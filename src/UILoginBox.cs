@@ -145,18 +145,18 @@ public class UILoginBox : MonoBehaviour
                 int code = int.Parse(dicJson["code"].ToString());
                 if (code == 0)
                 {
-                    Dictionary<string, object> i_result = (Dictionary<string, object>)dicJson["result"];
+                    Dictionary<string, object> result = (Dictionary<string, object>)dicJson["result"];
                     // Adds or updates the account in the list and records it as the last login.
-                    SaveCurAccount(i_result);
+                    SaveCurAccount(result);
 
                     // The whole list is rewritten so the stored count always matches the number of
                     // indexed entries.
                     PlayerPrefs.SetInt("account_num",_listAccount.Count);
                     for (int i = 0; i <_listAccount.Count; ++i)
                     {
-                        Account _temp = _listAccount[i];
-                        PlayerPrefs.SetString("account" + i, _temp._account);
-                        PlayerPrefs.SetString("accesskey" + i, _temp._access_key);
+                        Account account = _listAccount[i];
+                        PlayerPrefs.SetString("account" + i, account._account);
+                        PlayerPrefs.SetString("accesskey" + i, account._access_key);
                     }
                     // Flushed before the scene change so a crash during loading cannot lose the
                     // new access key.
@@ -177,7 +177,7 @@ public class UILoginBox : MonoBehaviour
                 int code1 = int.Parse(dicJson["code"].ToString());
                 if (code1 == 0)
                 {
-                    Dictionary<string, object> i_result = (Dictionary<string, object>)dicJson["result"];
+                    Dictionary<string, object> result = (Dictionary<string, object>)dicJson["result"];
 
                     GameData.Instance().Login(_inputAccount.text, true);
                     SceneManager.Instance().ChangeNextScene(SCENETYPE.MISSION);
