@@ -109,8 +109,8 @@ public class SkillInfo
 
 	/// <summary>
 	/// Columns are read in a fixed order that must match the file. A short row throws
-	/// IndexOutOfRangeException and a bad number throws FormatException. The number parses use the
-	/// current culture.
+	/// IndexOutOfRangeException and a bad number throws FormatException. Decimals are read with the
+	/// invariant culture.
 	/// </summary>
 	public bool Load( string[] tag )
 	{
