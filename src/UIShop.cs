@@ -214,7 +214,8 @@ public class UIShop : MonoBehaviour {
 
 	// 결제시스템 리턴 함수 안드로이드 Nexus10, LG G2
 	private void OnPurchaseResult(string i_strParam) {
-		Dictionary<string, object> result = MyJson.Read(i_strParam);
+		Dictionary<string, object> result = new Dictionary<string, object>();
+		result = MyJson.Read(i_strParam);
 		print ("UIShop.OnPurchaseResult0 : " + i_strParam);
 		// 결제 성공시 호출되는 부분
 		int resultCode = int.Parse( result["RESULT_CODE"].ToString() );

@@ -79,7 +79,7 @@ public class UIShopItem : MonoBehaviour {
 		
 		_textName.text = SmartLocalization.LanguageManager.Instance.GetTextValue(_info._keyName);
 		
-		UpgradeLevel tmNextLevel = _info.GetNextLevelInfo ();
+		UpgradeLevel tmNextLevle = _info.GetNextLevelInfo ();
 		UpgradeLevel tmCurLevel = _info.GetCurLevelInfo ();
 		
 		SkillInfo tmSInfo = SkillManager.Instance().Get(_info._idSkill);
@@ -96,9 +96,9 @@ public class UIShopItem : MonoBehaviour {
 				string tmText = string.Empty;
 				float valueLevelNext = 0;
 				for(int i = 0; i < 3 ; i ++) {
-					valueLevelNext = tmNextLevel != null ? tmNextLevel._value[i] : 0;
+					valueLevelNext = tmNextLevle != null ? tmNextLevle._value[i] : 0;
 					GetUpgradeString(ref tmText, ref line, tmSInfo, _info._leveltype[i], 
-					                 tmNextLevel, tmCurLevel._value[i], valueLevelNext);
+					                 tmNextLevle, tmCurLevel._value[i], valueLevelNext);
 				}
 				_textInfo.text = tmText;
 			}
@@ -119,7 +119,7 @@ public class UIShopItem : MonoBehaviour {
 		if(_info._upgradeType == UPGRADETYPE.GOLD || _info._upgradeType == UPGRADETYPE.CRYSTAL) {
 			_textStatus.text = SmartLocalization.LanguageManager.Instance.GetTextValue("BUY");
 			_textLevel.text = string.Empty;
-			if(_info._upgradeType == UPGRADETYPE.GOLD && GameData.Instance()._curCrystal < tmNextLevel._price) {
+			if(_info._upgradeType == UPGRADETYPE.GOLD && GameData.Instance()._curCrystal < tmNextLevle._price) {
 				isValidBuy = false;
 			}
 
@@ -145,7 +145,7 @@ public class UIShopItem : MonoBehaviour {
 					_textStatus.color = new Color(0.8f, 0.1f, 0.1f);
 					isValidBuy = false;
 				}
-				if(GameData.Instance()._missionMax[clearGameLevelNeed] < _info._waveLimit-1 &&  _info._waveLimit > 0) {  // 230 과 231사이 숫자이면 가능.
+				if(GameData.Instance()._missionMax[(int)clearGameLevelNeed] < _info._waveLimit-1 &&  _info._waveLimit > 0) {  // 230 과 231사이 숫자이면 가능.
 					if(_textStatus.text.Length > 0) {
 						_textStatus.text += "\n";
 					}
@@ -155,7 +155,7 @@ public class UIShopItem : MonoBehaviour {
 				}
 			}
 			
-			if(tmNextLevel != null && GameData.Instance ()._curMoney < tmNextLevel._price) {
+			if(tmNextLevle != null && GameData.Instance ()._curMoney < tmNextLevle._price) {
 				if(_textStatus.text.Length > 0) {
 					_textStatus.text += "\n";
 				}
@@ -182,7 +182,7 @@ public class UIShopItem : MonoBehaviour {
 			_imageIcon.sprite = tmSprite;
 		}
 		
-		UpgradeLevel tmInfoLevel = tmNextLevel != null ? tmNextLevel : tmCurLevel;
+		UpgradeLevel tmInfoLevel = tmNextLevle != null ? tmNextLevle : tmCurLevel;
 		string priceString = tmInfoLevel != null ? tmInfoLevel._price.ToString("N0") : string.Empty;
 		_textPrice.text = priceString;
 		
